@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum CharacterState { Idle, Walking, Trotting, Running, Jumping };
