@@ -158,9 +158,9 @@ public class ZDirector : MonoBehaviour {
 
 	void SpawnManager(){
 		if (PhotonNetwork.isMasterClient) {
+			if(System.Array.TrueForAll(ZomboSpawners, sp => !sp.isCanSpawn)) return;
 			int SpawnIndex = Random.Range(0,ZomboSpawners.Length);
 			Vector3 opoint = Vector3.zero;
-			// At least one spawner must report isCanSpawn, or this loop never exits.
 			while(!ZomboSpawners[SpawnIndex].isCanSpawn){
 				SpawnIndex = Random.Range(0,ZomboSpawners.Length);
 			}		

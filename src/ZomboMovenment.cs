@@ -49,5 +49,22 @@ public class ZomboMovenment : Photon.MonoBehaviour
 	{
 		OnPhotonSerializeViewBase(stream, info);
 	}
+
+	//ZomboHP sends it on every hit: go for the nearest player
+	private void attackTome()
+	{
+		Transform target = null;
+		float dist = 50000;
+		foreach(GameObject pl in GameObject.FindGameObjectsWithTag("Player"))
+		{
+			float f = Vector3.Distance(pl.transform.position, me.position);
+			if(f < dist)
+			{
+				dist = f;
+				target = pl.transform;
+			}
+		}
+		if(target != null) health.agent.destination = target.position;
+	}
 	
 }

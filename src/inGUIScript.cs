@@ -5,6 +5,10 @@ public class inGUIScript : UnityEngine.MonoBehaviour
 {
 	//0 - play window, 1 - game window
 	public static int gameWindow = 0;
+	public static class window
+	{
+		public const int mainMenu = 0;
+	}
 	private Camera radar;
 
 
