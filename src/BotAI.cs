@@ -84,6 +84,7 @@ public class BotAI : MonoBehaviour {
 	void OnTriggerExit(Collider other){
 		if(PhotonNetwork.isMasterClient){
 			if(other.tag == "Zombo" || other.tag == "Player"){
+				battleTarget = null;
 				view.RPC("StopFire",PhotonTargets.All);
 			}
 		}
