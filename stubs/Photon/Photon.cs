@@ -25,8 +25,8 @@ namespace Photon
 	}
 }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered }
-public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
+public enum PhotonTargets { All }
+public enum ConnectionState { Disconnected, Connecting, Connected }
 
 public class PhotonMessageInfo { }
 

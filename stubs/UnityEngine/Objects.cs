@@ -106,7 +106,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
-		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 
 		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -140,7 +139,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(method, value, options); }
-		public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, null, options); }
 		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(method, value, options); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { gameObject.BroadcastMessage(method, null, options); }
 	}
@@ -190,13 +188,12 @@ namespace UnityEngine
 		internal bool started, done;
 	}
 
-	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForEndOfFrame : YieldInstruction { }
+	public class WaitForEndOfFrame { }
 
 	public class Transform : Component
 	{
