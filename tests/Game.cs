@@ -37,6 +37,7 @@ public static class Game
 
 	public static bool Shows(string text) { return Engine.screen.Any(l => l.Contains(text)); }
 	public static T Find<T>() where T : Object { return Object.FindObjectsOfType<T>().First(); }
+	public static GameObject Bot(int team) { return GameObject.FindGameObjectsWithTag("Player").First(p => p.name == "Bot" && p.GetComponent<playerInfo>().myTeam == team); }
 	public static GameObject Me { get { return Host.LocalPlayer(); } }
 	public static int Stat(string key) { return (int)PhotonNetwork.player.customProperties[key]; }
 }

@@ -4,7 +4,6 @@ using Xunit;
 
 public class PlayerTests
 {
-	static GameObject Bot(int team) { return GameObject.FindGameObjectsWithTag("Player").First(p => p.name == "Bot" && p.GetComponent<playerInfo>().myTeam == team); }
 	static weaponeInfo Weapon(GameObject player) { return player.GetComponentsInChildren<weaponeInfo>()[0]; }
 
 	[Fact]
@@ -67,25 +66,25 @@ public class PlayerTests
 	public void J27_BotsWalkToTheirPointsOrEnemiesAndFire()
 	{
 		Game.Map("team_mega");
-		BotAI red = Bot(1).GetComponent<BotAI>(), blue = Bot(-1).GetComponent<BotAI>();
+		BotAI red = Game.Bot(1).GetComponent<BotAI>(), blue = Game.Bot(-1).GetComponent<BotAI>();
 		red.Init(AI.heal);
 		blue.Init(AI.heal);
 		Game.Do("wait 3");
-		Assert.Equal(new Vector3(-20, 0, 0), Bot(1).GetComponent<NavMeshAgent>().destination);
-		Assert.Equal(new Vector3(20, 0, 0), Bot(-1).GetComponent<NavMeshAgent>().destination);
+		Assert.Equal(new Vector3(-20, 0, 0), Game.Bot(1).GetComponent<NavMeshAgent>().destination);
+		Assert.Equal(new Vector3(20, 0, 0), Game.Bot(-1).GetComponent<NavMeshAgent>().destination);
 		red.Init(AI.dps);
 		GameObject z = PhotonNetwork.InstantiateSceneObject("Zombie1", new Vector3(-26, 0, -20), Quaternion.identity, 0, null);
 		Game.Do("wait 3");
-		Assert.Equal(Bot(-1).transform.position, Bot(1).GetComponent<NavMeshAgent>().destination);
-		Assert.Equal(-26 + 30, Bot(1).transform.forward.x * 4, 1);
+		Assert.Equal(Game.Bot(-1).transform.position, Game.Bot(1).GetComponent<NavMeshAgent>().destination);
+		Assert.Equal(-26 + 30, Game.Bot(1).transform.forward.x * 4, 1);
 		Assert.True(z == null);
 		z = PhotonNetwork.InstantiateSceneObject("Zombie1", new Vector3(-30, 0, -16), Quaternion.identity, 0, null);
 		z.GetComponent<ZomboHP>().MaxHealth = 100000;
 		Game.Do("wait 0.6");
-		Assert.False(Bot(1).GetComponent<NavMeshAgent>().updateRotation);
-		Assert.True(Weapon(Bot(1)).particleSystem.isPlaying);
+		Assert.False(Game.Bot(1).GetComponent<NavMeshAgent>().updateRotation);
+		Assert.True(Weapon(Game.Bot(1)).particleSystem.isPlaying);
 		z.transform.position = new Vector3(-30, 0, -50);
 		Game.Do("wait 0.6");
-		Assert.False(Weapon(Bot(1)).particleSystem.isPlaying);
+		Assert.False(Weapon(Game.Bot(1)).particleSystem.isPlaying);
 	}
 }

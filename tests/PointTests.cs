@@ -5,7 +5,6 @@ using Xunit;
 public class PointTests
 {
 	static PointActivator[] Points { get { return Game.Find<MainGameManager>().PointActivators; } }
-	static GameObject Bot(int team) { return GameObject.FindGameObjectsWithTag("Player").First(p => p.name == "Bot" && p.GetComponent<playerInfo>().myTeam == team); }
 
 	static object[] Write(Component c)
 	{
@@ -116,11 +115,11 @@ public class PointTests
 		Assert.True(killer.render[0].activeSelf);
 		Assert.Equal(100, Game.Me.GetComponent<PlayerHealth>().Health);
 		GameObject zombie = PhotonNetwork.InstantiateSceneObject("Zombie1", new Vector3(-19, 0, 0), Quaternion.identity, 0, null);
-		Bot(-1).transform.position = new Vector3(-22, 0, -2);
+		Game.Bot(-1).transform.position = new Vector3(-22, 0, -2);
 		Game.Do("wait 0.2");
 		Assert.True(zombie == null);
 		Assert.True(killer.laser.activeSelf);
-		Assert.Equal(new Vector3(30, 0, 0), Bot(-1).transform.position);
+		Assert.Equal(new Vector3(30, 0, 0), Game.Bot(-1).transform.position);
 	}
 
 	[Fact]
