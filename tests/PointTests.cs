@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,36 +6,40 @@ public class PointTests
 {
 	static PointActivator[] Points { get { return Game.Find<MainGameManager>().PointActivators; } }
 
-	static object[] Write(Component c)
-	{
-		PhotonStream s = new PhotonStream(true, null);
-		c.GetComponent<PhotonView>().SerializeView(s, new PhotonMessageInfo());
-		return s.ToArray();
-	}
+	static object[] State(Component c) { return PhotonServer.State(c.GetComponent<PhotonView>()); }
 	static void Read(Component c, params object[] data) { c.GetComponent<PhotonView>().SerializeView(new PhotonStream(false, data), new PhotonMessageInfo()); }
 
 	[Fact]
-	public void J16_StateGoesThroughPhotonStreamInOrder()
+	public void J16_OwnedViewsSendTheirStateToTheRoomAndReadWhatTheyReceive()
 	{
 		Game.Map("team_mega");
 		Game.Do("wait 0.5");
+		Assert.Null(State(Game.Find<MainGameManager>()));
+		Game.Start();
+		Game.Do("room map1_x 3", "click bt_play", "wait 0.2", "click map1", "wait 0.5", "click team_mega", "wait 3");
 		MainGameManager mgm = Game.Find<MainGameManager>();
-		Assert.Equal(new object[] { 2, 1, 0, 0, mgm.gameTime }, Write(mgm));
+		Assert.Equal(new object[] { 2, 1, 0, 0 }, State(mgm).Take(4));
+		Assert.InRange((float)State(mgm)[4] - mgm.gameTime, 0, 0.11f);
+		ZomboHP zombie = Game.Find<ZomboHP>();
+		Assert.Equal(zombie.transform.position, State(zombie)[0]);
+		Assert.Equal(zombie.Health, State(zombie)[2]);
+
 		Read(mgm, 5, 6, 1, 2, 100f);
 		Assert.Equal(6, mgm.BlueTeamNum);
 		Assert.Equal(100f, mgm.gameTime);
-		Read(Points[1], Write(Points[0]));
+		Read(Points[1], State(Points[0]));
 		Assert.True(Points[1].CanActivRed && !Points[1].CanActivBlue);
 		Read(Game.Find<weaponeBox>(), 5f);
 		Game.Do("wait 0.1");
 		Assert.False(GameObject.Find("weaponeBox").transform.GetChild(0).gameObject.activeSelf);
-		Assert.Equal(5f - 5 / 30f, (float)Write(Game.Find<weaponeBox>())[0], 3);
+		Assert.InRange((float)State(Game.Find<weaponeBox>())[0], 4.8f, 4.9f);
 
 		GameObject mine = PhotonNetwork.InstantiateSceneObject("Zombie1", new Vector3(0, 0, 30), Quaternion.identity, 0, null);
 		GameObject other = PhotonNetwork.Instantiate("Zombie1", Vector3.zero, Quaternion.identity, 0);
 		other.GetComponent<PhotonView>().ownerId = 99;
 		Game.Do("wait 0.1");
-		Read(other.GetComponent<ZomboMovenment>(), Write(mine.GetComponent<ZomboMovenment>()));
+		Assert.Null(State(other.transform));
+		Read(other.GetComponent<ZomboMovenment>(), State(mine.transform));
 		Assert.Equal(100f, other.GetComponent<ZomboHP>().Health);
 		Game.Do("wait 0.1");
 		Assert.InRange(other.transform.position.z, 0.5f, 29);

@@ -50,6 +50,7 @@ public class PhotonPlayer
 public class RoomInfo
 {
 	internal List<PhotonPlayer> players = new List<PhotonPlayer>();
+	internal Dictionary<PhotonView, object[]> states = new Dictionary<PhotonView, object[]>();
 	public string name;
 	public int maxPlayers;
 	public int playerCount { get { return players.Count; } }
@@ -111,6 +112,12 @@ public static class PhotonServer
 		rooms.Add(room);
 	}
 
+	/// <summary>The last state that view sent to its room: what the other players receive; null for none.</summary>
+	public static object[] State(PhotonView view)
+	{
+		return rooms.Where(r => r.states.ContainsKey(view)).Select(r => r.states[view]).FirstOrDefault();
+	}
+
 	public static void Reset()
 	{
 		rooms.Clear();
@@ -149,6 +156,15 @@ public static class PhotonNetwork
 		System.Action[] now = pending.ToArray();
 		pending.Clear();
 		foreach (System.Action a in now) a();
+		// the network loop: about ten times a second, this client's views send their state to the others in the room
+		if (room != null && room.playerCount > 1 && isMessageQueueRunning && Time.frameCount % 3 == 0)
+			foreach (PhotonView view in Object.FindObjectsOfType<PhotonView>())
+				if (view.isMine)
+				{
+					PhotonStream stream = new PhotonStream(true, null);
+					view.SerializeView(stream, new PhotonMessageInfo());
+					room.states[view] = stream.ToArray();
+				}
 	}
 
 	static void Send(string method, object value = null)
