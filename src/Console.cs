@@ -34,7 +34,7 @@ public class Console : MonoBehaviour {
  {
 	float t = time;
    float h = Mathf.Floor(t / 60.0f);
-   t = Mathf.FloorToInt(t % 60);
+   t = (int)(t % 60);
    float m = Mathf.Floor(h / 60.0f);
    h = Mathf.RoundToInt(h % 60);
 	

@@ -49,7 +49,7 @@ public class EffectTests
 		t.animType = AnimType.Additive;
 		t.weight = 0.5f;
 		Engine.Frame();
-		Assert.Equal(new[] { "CrossFade run 0.3", "Blend shoot 0.2" }, anim.played);
+		Assert.Equal(new[] { "CrossFade run 0.3", "Blend shoot 0.2 0.3" }, anim.played);
 		Assert.Equal(2, anim["shoot"].layer);
 		Assert.Equal(AnimationBlendMode.Additive, anim["shoot"].blendMode);
 		Assert.Equal(0.5f, anim["shoot"].weight);

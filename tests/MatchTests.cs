@@ -69,6 +69,7 @@ public class MatchTests
 		Assert.True(Game.Shows("] 09:58"));
 		Assert.Equal("09:59", Console.TimeToString(599.7f));
 		Assert.Equal("01:00", Console.TimeToString(60.2f));
+		Assert.Equal("-01:00", Console.TimeToString(-0.03f));
 	}
 
 	[Fact]

@@ -96,7 +96,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		/// <summary>What was asked of it, one entry a call: "Play run", "Blend shoot 0.2".</summary>
+		/// <summary>What was asked of it, one entry a call: "Play run", "Blend shoot 1 0.2".</summary>
 		public List<string> played = new List<string>();
 
 		public AnimationState this[string name]
@@ -110,7 +110,7 @@ namespace UnityEngine
 		public bool Play(string animation) { played.Add("Play " + animation); return true; }
 		public void PlayQueued(string animation) { played.Add("PlayQueued " + animation); }
 		public void CrossFade(string animation, float fadeLength = 0.3f) { played.Add("CrossFade " + animation + " " + fadeLength); }
-		public void Blend(string animation, float fadeLength = 0.3f) { played.Add("Blend " + animation + " " + fadeLength); }
+		public void Blend(string animation, float targetWeight = 1, float fadeLength = 0.3f) { played.Add("Blend " + animation + " " + targetWeight + " " + fadeLength); }
 	}
 
 	public class NavMeshAgent : Behaviour
@@ -129,10 +129,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public struct CollisionEvent
-		{
-			public Vector3 intersection;
-		}
+		public struct CollisionEvent { }
 
 		public bool isPlaying;
 		internal List<GameObject> hits = new List<GameObject>();
@@ -143,7 +140,7 @@ namespace UnityEngine
 		public int GetCollisionEvents(GameObject go, CollisionEvent[] collisionEvents)
 		{
 			if (!hits.Contains(go)) return 0;
-			collisionEvents[0] = new CollisionEvent { intersection = go.transform.position };
+			collisionEvents[0] = new CollisionEvent();
 			return 1;
 		}
 	}

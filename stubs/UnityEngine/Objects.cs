@@ -228,7 +228,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform FindChild(string name) { return children.FirstOrDefault(c => c.gameObject.name == name); }
 
