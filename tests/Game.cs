@@ -18,10 +18,11 @@ public static class Game
 		foreach (string c in commands) Assert.True(Host.Run(c), c);
 	}
 
-	/// <summary>From the menu into map1, and onto a team when one is given.</summary>
-	public static void Map(string team = null)
+	/// <summary>From the menu into map1 (into another player's room when others are in it), and onto a team when one is given.</summary>
+	public static void Map(string team = null, int others = 0)
 	{
 		Start();
+		if (others > 0) Do("room map1_x " + others);
 		Do("click bt_play", "wait 0.2", "click map1", "wait 0.5");
 		if (team != null) Do("click " + team);
 	}

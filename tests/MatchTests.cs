@@ -75,8 +75,7 @@ public class MatchTests
 	[Fact]
 	public void J12_ScoreboardGroupsAndSortsByTeam()
 	{
-		Game.Start();
-		Game.Do("room map1_id1 3", "click bt_play", "wait 0.2", "click map1", "wait 0.5", "click team_mega");
+		Game.Map("team_mega", 3);
 		PhotonPlayer[] p = PhotonNetwork.playerList;
 		p[2].SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "team", 1 }, { "death", 4 }, { "playerKill", 5 }, { "zomboKill", 6 } });
 		p[1].SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "team", -1 }, { "death", 0 }, { "playerKill", 0 }, { "zomboKill", 0 } });

@@ -42,8 +42,7 @@ public class PlayerTests
 	[Fact]
 	public void J26_EnemyFireKillsAndCreditsTheShooterButFriendlyFireDoesNot()
 	{
-		Game.Start();
-		Game.Do("room map1_id1 1", "click bt_play", "wait 0.2", "click map1", "wait 0.5", "click team_mega");
+		Game.Map("team_mega", 1);
 		PhotonPlayer enemy = PhotonPlayer.Find(1);
 		enemy.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "team", -1 }, { "death", 0 }, { "playerKill", 0 }, { "zomboKill", 0 } });
 		PlayerHealth health = Game.Me.GetComponent<PlayerHealth>();

@@ -15,8 +15,8 @@ public class PointTests
 		Game.Map("team_mega");
 		Game.Do("wait 0.5");
 		Assert.Null(State(Game.Find<MainGameManager>()));
-		Game.Start();
-		Game.Do("room map1_x 3", "click bt_play", "wait 0.2", "click map1", "wait 0.5", "click team_mega", "wait 3");
+		Game.Map("team_mega", 3);
+		Game.Do("wait 3");
 		MainGameManager mgm = Game.Find<MainGameManager>();
 		Assert.Equal(new object[] { 2, 1, 0, 0 }, State(mgm).Take(4));
 		Assert.InRange((float)State(mgm)[4] - mgm.gameTime, 0, 0.11f);
