@@ -44,14 +44,14 @@ public class ChooseGUI : MonoBehaviour {
 			
 			GUI.Label(new Rect(Screen.width*0.5f+25*scaleModeX,Screen.height*0.5f+200*scaleModeX,380,80),sR,team_redFont);
 			GUI.Label(new Rect(Screen.width*0.5f-750*scaleModeX,Screen.height*0.5f+200*scaleModeX,380,80),sB,team_blueFont);	
-			if(GUI.Button(new Rect(Screen.width*0.5f+30*scaleModeX,Screen.height*0.5f-141*scaleModeX,720*scaleModeX,283*scaleModeX),team_mega,team_button)&_mainGameManager.RedTeamNum<=9)
+			if(GUI.Button(new Rect(Screen.width*0.5f+30*scaleModeX,Screen.height*0.5f-141*scaleModeX,720*scaleModeX,283*scaleModeX),team_mega,team_button)&_mainGameManager.RedTeamNum<9)
 			{
 				
 				curTeam = 1;
 				inGUIScript.PushButtonPlay(curTeam);
 			}
 			
-			if(GUI.Button(new Rect(Screen.width*0.5f-750*scaleModeX,Screen.height*0.5f-141*scaleModeX,720*scaleModeX,283*scaleModeX),team_ultra,team_button)&_mainGameManager.BlueTeamNum<=9)
+			if(GUI.Button(new Rect(Screen.width*0.5f-750*scaleModeX,Screen.height*0.5f-141*scaleModeX,720*scaleModeX,283*scaleModeX),team_ultra,team_button)&_mainGameManager.BlueTeamNum<9)
 			{
 				curTeam = -1;
 				inGUIScript.PushButtonPlay(curTeam);

@@ -133,13 +133,13 @@ public class MainMenuGUI : MonoBehaviour
 			{	
 				Screen.SetResolution(resolutions[resolutions.Length-1].width, resolutions[resolutions.Length-1].height, true);
 				fullScreen = true;
-				resTxt = "Full Screen";	
+				resTxt = "Windowed Mode";	
 			}
 			else
 			{
 				Screen.SetResolution(1000, 640, false);
 				fullScreen = false;
-				resTxt = "Windowed Mode";					
+				resTxt = "Full Screen";					
 			}
 		}
 		

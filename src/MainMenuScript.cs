@@ -298,6 +298,7 @@ public class MainMenuScript : MonoBehaviour {
 		{
 			yield return 0;
 		}
+		if(window == 3) yield break; //creating a room calls OnCreatedRoom and OnJoinedRoom: load the map once
 		PhotonNetwork.isMessageQueueRunning = false;
         window = 3;
 		if(mapCount == 1)

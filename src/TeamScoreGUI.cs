@@ -100,11 +100,11 @@ public class TeamScoreGUI : MonoBehaviour {
 							Screen.SetResolution(MainMenuGUI.instance.resolutions[MainMenuGUI.instance.resolutions.Length - 1].width,
 							                     MainMenuGUI.instance.resolutions[MainMenuGUI.instance.resolutions.Length - 1].height, true);
 							MainMenuGUI.fullScreen = true;
-							MainMenuGUI.resTxt = "Full Screen";
+							MainMenuGUI.resTxt = "Windowed Mode";
 						}else{
 							Screen.SetResolution(1000, 640, false);
 							MainMenuGUI.fullScreen = false;
-							MainMenuGUI.resTxt = "Windowed Mode";
+							MainMenuGUI.resTxt = "Full Screen";
 						}
 				}
 				MainMenuGUI.soundTxt = staticManager.soundMode?"Enabled sound":"Muted sound";
@@ -121,6 +121,7 @@ public class TeamScoreGUI : MonoBehaviour {
 				}
 				if(GUI.Button(new Rect(Screen.width*0.78f + 15, Screen.height*0.5f + 60,120,50), "Back to game")){
 					pauseMenu = !pauseMenu;
+					Screen.showCursor = pauseMenu;
 				}
 			}
 		}
@@ -159,7 +160,7 @@ public class TeamScoreGUI : MonoBehaviour {
 		}
 		if (Input.GetKeyDown (KeyCode.Escape)||Input.GetButtonDown("joyBack")) {
 			pauseMenu = !pauseMenu;
-			Screen.showCursor = !pauseMenu;
+			Screen.showCursor = pauseMenu;
 		}
 	}
 

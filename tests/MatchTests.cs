@@ -39,7 +39,7 @@ public class MatchTests
 	public void J9_AFullTeamCannotBeJoined()
 	{
 		Game.Map();
-		for (int i = 0; i < 9; i++) PhotonNetwork.InstantiateSceneObject("Bot", new Vector3(-40, 0, 5 * i), Quaternion.identity, 0, null).GetComponent<playerInfo>().myTeam = 1;
+		for (int i = 0; i < 8; i++) PhotonNetwork.InstantiateSceneObject("Bot", new Vector3(-40, 0, 5 * i), Quaternion.identity, 0, null).GetComponent<playerInfo>().myTeam = 1;
 		Game.Do("wait 0.6");
 		Assert.True(Game.Shows("] MAX"));
 		Game.Do("click team_mega");
@@ -95,8 +95,10 @@ public class MatchTests
 		Game.Map("team_mega");
 		Game.Do("key Escape");
 		Assert.True(Game.Shows("Back to game"));
+		Assert.True(Screen.showCursor);
 		Game.Do("click Enabled sound", "click Back to game");
 		Assert.False(staticManager.soundMode);
+		Assert.False(Screen.showCursor);
 		Assert.False(Game.Shows("Main Menu"));
 		Game.Do("key Escape", "click Main Menu", "wait 0.1");
 		Assert.Equal(0, Application.loadedLevel);

@@ -90,10 +90,10 @@ public class MenuTests
 		Game.Do("click bt_option", "click Full Screen");
 		Assert.True(Screen.fullScreen);
 		Assert.Equal(1920, Screen.width);
-		Game.Do("click Full Screen");
+		Game.Do("click Windowed Mode");
 		Assert.False(Screen.fullScreen);
 		Assert.Equal(1000, Screen.width);
-		Assert.True(Game.Shows("Windowed Mode"));
+		Assert.True(Game.Shows("Full Screen"));
 		Game.Do("click Enabled sound");
 		Assert.False(staticManager.soundMode);
 		Assert.True(Game.Shows("Muted sound"));
