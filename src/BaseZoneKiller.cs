@@ -25,20 +25,19 @@ public class BaseZoneKiller : MonoBehaviour
 	}
 	
 	void Update(){
-		bool set = true;
 		if(Time.frameCount % 10 == 0){
 			foreach(GameObject go in render){
 				go.SetActive(_setActive);
 			}
 		}
 		
-		if(Time.frameCount % 50==0 && laser != null && laser.activeSelf == set){
+		if(Time.frameCount % 50==0 && laser != null && laser.activeSelf){
 			laser.SetActive(false);
 		}
 		
 		if(_setActive && Time.frameCount % 2 == 0){
-			GameObject[] ret = GameObject.FindGameObjectsWithTag("Zombo");
-			foreach(GameObject go in ret){
+			GameObject[] zombos = GameObject.FindGameObjectsWithTag("Zombo");
+			foreach(GameObject go in zombos){
 				if(Vector3.Distance(go.transform.position,transform.position) <= radiusForZombie){
 					weaponeDmg wd = new weaponeDmg();
 					wd.weaponeType = 1000;

@@ -163,7 +163,6 @@ public class BotAI : MonoBehaviour {
 				ret 	= pi.transform;
 			}
 		}
-		ps = null;
 		return ret;
 	}
 }

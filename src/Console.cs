@@ -32,13 +32,11 @@ public class Console : MonoBehaviour {
 	}
 	 public static string TimeToString(float time)
  {
-	float t = time;
-   float h = Mathf.Floor(t / 60.0f);
-   t = (int)(t % 60);
-   float m = Mathf.Floor(h / 60.0f);
-   h = Mathf.RoundToInt(h % 60);
+	float minutes = Mathf.Floor(time / 60.0f);
+	float seconds = (int)(time % 60);
+	minutes = Mathf.RoundToInt(minutes % 60);
 	
    //prepend zero function
-       return string.Format("{0}:{1}", h.ToString("00"), t.ToString("00"));
+       return string.Format("{0}:{1}", minutes.ToString("00"), seconds.ToString("00"));
  }
 }

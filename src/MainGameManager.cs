@@ -161,6 +161,6 @@ public class MainGameManager : MonoBehaviour {
 		if(num == 1) return new Vector2(0.3f,0.7f); //красная
 		if(num == -1) return new Vector2(0.3f,0); // синяя
 
-		return new Vector2(0.3f,0.35f);; //по всякому случаю
+		return new Vector2(0.3f,0.35f); //по всякому случаю
 	}
 }

@@ -134,7 +134,7 @@ public class TeamScoreGUI : MonoBehaviour {
 	}
 	void winWindow(){
 		if(chooseGUI.A10Logo!= null){
-			GUI.DrawTexture(new Rect(Screen.width - 296,10, 286*1f,90*1f), chooseGUI.A10Logo);
+			GUI.DrawTexture(new Rect(Screen.width - 296,10, 286,90), chooseGUI.A10Logo);
 		}
 		GUI.DrawTexture(new Rect(Screen.width*0.5f - 519 * chooseGUI.scaleModeX, Screen.height*0.5f - 331 * chooseGUI.scaleModeX, 1038 * chooseGUI.scaleModeX,663 * chooseGUI.scaleModeX), chooseGUI.bg);
 		if (_mainGameManager.RedPoint > _mainGameManager.BluePoint) {
@@ -156,7 +156,7 @@ public class TeamScoreGUI : MonoBehaviour {
 	void Update () {
 		// The countdown runs at one unit per second and only while the end condition holds.
 		if (_mainGameManager.RedPoint >= _mainGameManager.PointActivators.Length || _mainGameManager.BluePoint >= _mainGameManager.PointActivators.Length || endGame) {
-			timer -= 1f * Time.deltaTime;
+			timer -= Time.deltaTime;
 		}
 		if (Input.GetKeyDown (KeyCode.Escape)||Input.GetButtonDown("joyBack")) {
 			pauseMenu = !pauseMenu;

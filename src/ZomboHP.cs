@@ -35,7 +35,7 @@ public class ZomboHP : UnityEngine.MonoBehaviour
 
 		if(PhotonNetwork.connected)
 		{
-			if(Health > 0) view.RPC("dmg", PhotonTargets.All, new object[]{wd.ToHash()});
+			if(Health > 0) view.RPC("dmg", PhotonTargets.All, wd.ToHash());
 		}
 		else dmg(wd.ToHash());
 	}
@@ -98,7 +98,7 @@ public class ZomboHP : UnityEngine.MonoBehaviour
                     int zombokill = (int)p.customProperties["zomboKill"];
                     zombokill++;
                     ExitGames.Client.Photon.Hashtable customProperties = new ExitGames.Client.Photon.Hashtable() {{"zomboKill", zombokill}};
-                    PhotonPlayer.Find(lastTakeDmgPlaerId).SetCustomProperties(customProperties);
+                    p.SetCustomProperties(customProperties);
                 }
             
         }
