@@ -4,7 +4,7 @@ using Xunit;
 public class EffectTests
 {
 	[Fact]
-	public void J28_SoundFollowsTheSettingAndDeathsPlayAClip()
+	public void SoundFollowsTheSettingAndDeathsPlayAClip()
 	{
 		Game.Map("team_mega");
 		Game.Do("key Escape", "click Enabled sound", "wait 0.4");
@@ -17,7 +17,7 @@ public class EffectTests
 	}
 
 	[Fact]
-	public void J29_ProjectorAnimatesAndPlanesFaceTheCamera()
+	public void ProjectorAnimatesAndPlanesFaceTheCamera()
 	{
 		Game.Map("team_mega");
 		Material projector = Game.Find<Projector>().material;
@@ -37,7 +37,7 @@ public class EffectTests
 	}
 
 	[Fact]
-	public void J30_TestAnimationPlaysMainAndSecondClips()
+	public void TestAnimationPlaysMainAndSecondClips()
 	{
 		Game.Start();
 		GameObject go = new GameObject("animated");
@@ -56,16 +56,16 @@ public class EffectTests
 	}
 
 	[Fact]
-	public void J31_ConsoleShowsTheLastLogAcrossScenes()
+	public void ConsoleShowsTheLastLogAcrossScenes()
 	{
 		Game.Map();
 		Debug.LogWarning("careful");
 		Engine.Frame();
-		Assert.True(Game.Shows("TextArea [10,250,1920,300] careful\\nEffectTests:J31_ConsoleShowsTheLastLogAcrossScenes()"));
+		Assert.True(Game.Shows("TextArea [10,250,1920,300] careful\\nEffectTests:ConsoleShowsTheLastLogAcrossScenes()"));
 	}
 
 	[Fact]
-	public void J32_ZonesDrawTheirBoxesAsGizmos()
+	public void ZonesDrawTheirBoxesAsGizmos()
 	{
 		Game.Map();
 		Gizmos.cubes.Clear();

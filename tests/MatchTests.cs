@@ -7,7 +7,7 @@ public class MatchTests
 	static int Row(string name) { return int.Parse(Engine.screen.First(l => l.Contains("] " + name)).Split(',')[1]); }
 
 	[Fact]
-	public void J8_JoyEnabledIsKeptAndLetsJoyYShowScores()
+	public void JoyEnabledIsKeptAndLetsJoyYShowScores()
 	{
 		Game.Map("team_mega");
 		MainMenuScript.JoyEnabled = true;
@@ -20,7 +20,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J9_TeamChoiceSpawnsThePlayer()
+	public void TeamChoiceSpawnsThePlayer()
 	{
 		Game.Map();
 		Assert.Equal(2, Engine.screen.Count(l => l.EndsWith("1 / 9")));
@@ -36,7 +36,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J9_AFullTeamCannotBeJoined()
+	public void AFullTeamCannotBeJoined()
 	{
 		Game.Map();
 		for (int i = 0; i < 8; i++) PhotonNetwork.InstantiateSceneObject("Bot", new Vector3(-40, 0, 5 * i), Quaternion.identity, 0, null).GetComponent<playerInfo>().myTeam = 1;
@@ -47,7 +47,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J10_TutorialShowsOnce()
+	public void TutorialShowsOnce()
 	{
 		Game.Map("team_mega");
 		Assert.True(Game.Shows("tutorial"));
@@ -60,7 +60,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J11_HudShowsPointsTeamsAndTime()
+	public void HudShowsPointsTeamsAndTime()
 	{
 		Game.Map("team_mega");
 		Game.Do("wait 1");
@@ -73,7 +73,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J12_ScoreboardGroupsAndSortsByTeam()
+	public void ScoreboardGroupsAndSortsByTeam()
 	{
 		Game.Map("team_mega", 3);
 		PhotonPlayer[] p = PhotonNetwork.playerList;
@@ -90,7 +90,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J13_PauseMenuBackToGameAndToMainMenu()
+	public void PauseMenuBackToGameAndToMainMenu()
 	{
 		Game.Map("team_mega");
 		Game.Do("key Escape");
@@ -108,7 +108,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J14_MatchEndsWhenTimeRunsOutAndRestarts()
+	public void MatchEndsWhenTimeRunsOutAndRestarts()
 	{
 		Game.Map("team_mega");
 		Game.Find<MainGameManager>().gameTime = 0.5f;
@@ -121,7 +121,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J14_MatchEndsWhenOneTeamHoldsEveryPoint()
+	public void MatchEndsWhenOneTeamHoldsEveryPoint()
 	{
 		Game.Map("team_mega");
 		foreach (PointActivator p in Game.Find<MainGameManager>().PointActivators) p.currentFraction = 1;
@@ -131,7 +131,7 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void J15_ManagerCountsPlayersAndRunsTheTimerOnTheMaster()
+	public void ManagerCountsPlayersAndRunsTheTimerOnTheMaster()
 	{
 		Game.Map("team_ultra");
 		MainGameManager mgm = Game.Find<MainGameManager>();

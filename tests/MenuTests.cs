@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void J1_PlayConnectsWithGuestThenSavedName()
+	public void PlayConnectsWithGuestThenSavedName()
 	{
 		Game.Start();
 		Game.Do("click bt_play");
@@ -22,7 +22,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_FailedConnectionOffersTryAgain()
+	public void FailedConnectionOffersTryAgain()
 	{
 		Game.Start();
 		Game.Do("server off", "click bt_play", "wait 0.2");
@@ -36,7 +36,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_TypedNameIsCutTrimmedAndSaved()
+	public void TypedNameIsCutTrimmedAndSaved()
 	{
 		Game.Start();
 		Game.Do("click bt_play", "wait 0.2", "type  Alexander The Great", "wait 0.1");
@@ -46,7 +46,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_OnlineCountsOnlyRoomsWithSpace()
+	public void OnlineCountsOnlyRoomsWithSpace()
 	{
 		Game.Start();
 		Game.Do("room map1_id1 3", "room map1_id2 20", "room map3_id3 5", "room map3_id4 1", "click bt_play", "wait 1.2");
@@ -56,7 +56,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_MapButtonCreatesRoomAndLoadsItsScene()
+	public void MapButtonCreatesRoomAndLoadsItsScene()
 	{
 		Game.Start();
 		Game.Do("click bt_play", "wait 0.2", "click map3");
@@ -68,7 +68,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_JoinsAFreeRoomOfThatMapElseCreates()
+	public void JoinsAFreeRoomOfThatMapElseCreates()
 	{
 		Game.Start();
 		Game.Do("room map2_id1 20", "room map20_id2 1", "room map2_id3 4", "click bt_play", "wait 0.2", "click map2", "wait 0.1");
@@ -84,7 +84,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_OptionsToggleScreenModeAndSound()
+	public void OptionsToggleScreenModeAndSound()
 	{
 		Game.Start();
 		Game.Do("click bt_option", "click Full Screen");
@@ -101,7 +101,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J7_MoreGamesOpensTheSite()
+	public void MoreGamesOpensTheSite()
 	{
 		Game.Start();
 		System.IO.StringWriter output = Game.Output();

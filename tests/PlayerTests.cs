@@ -6,7 +6,7 @@ public class PlayerTests
 	static weaponeInfo Weapon(GameObject player) { return player.GetComponentsInChildren<weaponeInfo>()[0]; }
 
 	[Fact]
-	public void J24_WeaponBoxGivesItsTypeThenCoolsDown()
+	public void WeaponBoxGivesItsTypeThenCoolsDown()
 	{
 		Game.Map("team_mega");
 		GameObject go = GameObject.Find("weaponeBox").transform.GetChild(0).gameObject;
@@ -22,7 +22,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J25_FiringHitsTheZombieInFront()
+	public void FiringHitsTheZombieInFront()
 	{
 		Game.Map();
 		Game.Do("mouse down", "mouse up", "click team_mega");
@@ -40,7 +40,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J26_EnemyFireKillsAndCreditsTheShooterButFriendlyFireDoesNot()
+	public void EnemyFireKillsAndCreditsTheShooterButFriendlyFireDoesNot()
 	{
 		Game.Map("team_mega", 1);
 		PhotonPlayer enemy = PhotonPlayer.Find(1);
@@ -61,7 +61,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J27_BotsWalkToTheirPointsOrEnemiesAndFire()
+	public void BotsWalkToTheirPointsOrEnemiesAndFire()
 	{
 		Game.Map("team_mega");
 		BotAI red = Game.Bot(1).GetComponent<BotAI>(), blue = Game.Bot(-1).GetComponent<BotAI>();

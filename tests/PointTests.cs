@@ -10,7 +10,7 @@ public class PointTests
 	static void Read(Component c, params object[] data) { c.GetComponent<PhotonView>().SerializeView(new PhotonStream(false, data), new PhotonMessageInfo()); }
 
 	[Fact]
-	public void J16_OwnedViewsSendTheirStateToTheRoomAndReadWhatTheyReceive()
+	public void OwnedViewsSendTheirStateToTheRoomAndReadWhatTheyReceive()
 	{
 		Game.Map("team_mega");
 		Game.Do("wait 0.5");
@@ -47,7 +47,7 @@ public class PointTests
 	}
 
 	[Fact]
-	public void J17_StandingInAPointCapturesItAndUnlocksTheNext()
+	public void StandingInAPointCapturesItAndUnlocksTheNext()
 	{
 		Game.Map("team_mega");
 		Game.Do("move -20 0 0", "wait 2");
@@ -63,7 +63,7 @@ public class PointTests
 	}
 
 	[Fact]
-	public void J17_LockedPointsAndOpposingPlayersHoldTheCapture()
+	public void LockedPointsAndOpposingPlayersHoldTheCapture()
 	{
 		Game.Map("team_mega");
 		Game.Do("move 20 0 0", "wait 1");
@@ -77,7 +77,7 @@ public class PointTests
 	}
 
 	[Fact]
-	public void J17_FallingBackIntoTheBandRelocksBothNeighbours()
+	public void FallingBackIntoTheBandRelocksBothNeighbours()
 	{
 		Game.Map("team_mega");
 		Points[1].currentFraction = 1;
@@ -93,7 +93,7 @@ public class PointTests
 	}
 
 	[Fact]
-	public void J18_LinesTakeTheColourOfTheirPoints()
+	public void LinesTakeTheColourOfTheirPoints()
 	{
 		Game.Map("team_mega");
 		Transform[] lines = Game.Find<MainGameManager>().LineActivators;
@@ -109,7 +109,7 @@ public class PointTests
 	}
 
 	[Fact]
-	public void J19_ActiveBaseKillerKillsZombiesAndEnemiesButNotFriends()
+	public void ActiveBaseKillerKillsZombiesAndEnemiesButNotFriends()
 	{
 		Game.Map("team_mega");
 		BaseZoneKiller killer = Points[0].zoneKillers[0];
@@ -127,7 +127,7 @@ public class PointTests
 	}
 
 	[Fact]
-	public void J20_DeadZoneKillsAndRespawns()
+	public void DeadZoneKillsAndRespawns()
 	{
 		Game.Map("team_ultra");
 		Game.Do("move 0 0 40", "wait 0.1");

@@ -9,7 +9,7 @@ public class ZombieTests
 	static string Hit(int type, int dmg, int shooter) { return new weaponeDmg { team = 1, weaponeType = type, dmg = dmg, playerID = shooter }.ToHash(); }
 
 	[Fact]
-	public void J21_DirectorSpawnsUpToTheCapAtFreeSpawners()
+	public void DirectorSpawnsUpToTheCapAtFreeSpawners()
 	{
 		Game.Map();
 		ZDirector zd = Game.Find<ZDirector>();
@@ -30,7 +30,7 @@ public class ZombieTests
 	}
 
 	[Fact]
-	public void J21_NothingSpawnsWithoutPlayersOrFreeSpawners()
+	public void NothingSpawnsWithoutPlayersOrFreeSpawners()
 	{
 		Game.Map();
 		foreach (GameObject bot in GameObject.FindGameObjectsWithTag("Player")) Object.Destroy(bot);
@@ -44,7 +44,7 @@ public class ZombieTests
 	}
 
 	[Fact]
-	public void J21_SpawnChanceBands()
+	public void SpawnChanceBands()
 	{
 		Game.Map();
 		MethodInfo roll = typeof(ZDirector).GetMethod("spawnRandom", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -57,7 +57,7 @@ public class ZombieTests
 	}
 
 	[Fact]
-	public void J22_PlayerOnASpawnerBlocksIt()
+	public void PlayerOnASpawnerBlocksIt()
 	{
 		Game.Map("team_mega");
 		ZomboSpawn spawner = Game.Find<ZDirector>().ZomboSpawners[0];
@@ -68,7 +68,7 @@ public class ZombieTests
 	}
 
 	[Fact]
-	public void J23_DamagedZombieStopsChasesAndDiesCreditingTheShooter()
+	public void DamagedZombieStopsChasesAndDiesCreditingTheShooter()
 	{
 		Game.Map("team_mega");
 		System.IO.StringWriter log = Game.Output();
@@ -90,7 +90,7 @@ public class ZombieTests
 	}
 
 	[Fact]
-	public void J23_BurningZombieLeavesTheBurntDeath()
+	public void BurningZombieLeavesTheBurntDeath()
 	{
 		Game.Map("team_mega");
 		GameObject z = PhotonNetwork.InstantiateSceneObject("Zombie1", new Vector3(0, 0, 30), Quaternion.identity, 0, null);
